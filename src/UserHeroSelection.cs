@@ -129,6 +129,8 @@ public class UserHeroSelection : MonoBehaviour {
 			} else if (unlockCriteria == HeroUnlockCriteria.LevelBased) {
 				print ("Level Based Error Message!!!");
 			}
+		} else {
+			ShowSelectedHero ();
 		}
 	}
 
