@@ -22,13 +22,17 @@ public class AdsManager : MonoBehaviour {
 		get{ return _instance; }
 	}
 
+	bool NoAds{
+		get{ return PlayerPrefs.GetInt ("_noAds", 0) == 1; }
+	}
+
 	void Awake(){
 		_instance = this;
 	}
 
 	public void ShowBanner()
 	{
-		if (PlayerPrefs.GetInt ("_noAds", 0) == 0)
+		if (!NoAds)
 			AdNetworks.Show (bannerProvider, "banner");
 	}
 
@@ -40,7 +44,7 @@ public class AdsManager : MonoBehaviour {
 
 	public void ShowAds(Location location)
 	{
-		if (PlayerPrefs.GetInt ("_noAds", 0) == 0)
+		if (!NoAds)
 			AdNetworks.Show (interstitialProvider, "interstitial at " + location);
 	}
 
