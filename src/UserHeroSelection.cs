@@ -140,11 +140,11 @@ public class UserHeroSelection : MonoBehaviour {
 	void InitHeroReferences()
 	{
 		// GameObject.Find sees only active objects. Child order fixes each vehicle's index.
-		var HeroParent = GameObject.Find ("UserHeroes");
-		Debug.Log ("HeroParent" + HeroParent);
-		if (HeroParent != null) {
+		var heroParent = GameObject.Find ("UserHeroes");
+		Debug.Log ("HeroParent" + heroParent);
+		if (heroParent != null) {
 			Debug.Log ("Hero Parent !Null");
-			Transform t = HeroParent.transform;
+			Transform t = heroParent.transform;
 
 			userHeroes = new GameObject[t.childCount];
 
