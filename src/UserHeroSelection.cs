@@ -150,7 +150,7 @@ public class UserHeroSelection : MonoBehaviour {
 
 			for (int i = 0; i < userHeroes.Length; i++) {
 				Debug.Log ("HeroChild  " + i);
-				userHeroes [i] = t.transform.GetChild (i).gameObject;
+				userHeroes [i] = t.GetChild (i).gameObject;
 			}
 		}
 
@@ -178,11 +178,11 @@ public class UserHeroSelection : MonoBehaviour {
 	
 		if (UserHeroController.SharedInstance.IsUserHeroUnlocked (selectedHero)) {
 			selectButton.interactable = true;
-			unlockButton.gameObject.SetActive (false);
+			unlockButton.SetActive (false);
 		} else {
 			
 			selectButton.interactable = false;
-			unlockButton.gameObject.SetActive (true);
+			unlockButton.SetActive (true);
 
 		}
 

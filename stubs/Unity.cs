@@ -37,7 +37,6 @@ namespace UnityEngine
 		readonly List<Component> components = new ();
 		public Transform transform { get; }
 		public bool activeSelf { get; private set; }
-		public GameObject gameObject => this;
 		bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
 		// A root starts inactive, as a scene not yet loaded or a prefab.
